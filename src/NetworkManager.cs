@@ -45,6 +45,7 @@ public class NetworkManager : Photon.MonoBehaviour
             // player.
             if (PhotonNetwork.isMasterClient){
                 StartCoroutine(UpdateEnemies());
+                StartCoroutine(RespawnItems());
             }
         }
 

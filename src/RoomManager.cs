@@ -118,7 +118,7 @@ public class RoomManager : MonoBehaviour
 
 		foreach (RoomInfo r in PhotonNetwork.GetRoomList())
 		{
-			if (roomName == r.Name && r.PlayerCount + 1 < r.MaxPlayers)
+			if (roomName == r.Name && r.PlayerCount < r.MaxPlayers)
 			{
 
 				isAvailable = true;
