@@ -27,7 +27,7 @@ public static class Program
         {
             var words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
-            try { Do(words); }
+            try { Do(words, line.TrimStart().Split(' ', 3)); }
             catch (System.Exception e) when (e is System.ArgumentException || e is System.InvalidOperationException || e is System.FormatException || e is System.IndexOutOfRangeException)
             {
                 Print(e.Message);
@@ -49,11 +49,12 @@ public static class Program
             foreach (var server in Engine.objects.SelectMany(o => o.GetComponents<NetworkBehaviour>()).ToList()) server.OnStartServer();
     }
 
-    static void Do(string[] w)
+    /// <summary>w holds the command's words; raw its first two words and the rest of the line as typed.</summary>
+    static void Do(string[] w, string[] raw)
     {
         switch (w[0])
         {
-            case "type": Active(w[1]).GetComponent<InputField>().text = string.Join(" ", w.Skip(2)); break;
+            case "type": Active(w[1]).GetComponent<InputField>().text = raw.Length > 2 ? raw[2] : ""; break;
             case "click": Click(w[1]); break;
             case "press": CrossPlatformInputManager.SetButtonDown(w[1]); break;
             case "release": CrossPlatformInputManager.SetButtonUp(w[1]); break;

@@ -120,7 +120,7 @@ public static class Scenes
         Make("Joystick", mobileUI.transform, typeof(Image));
         var itemsCanvas = Make("ItemsCanvas", canvas);
         Add<ItemsController>("ItemsController", itemsCanvas.transform).slots =
-            Enumerable.Range(1, 3).Select(i => Slot("Slot" + i, itemsCanvas.transform)).ToList();
+            Enumerable.Range(1, 4).Select(i => Slot("Slot" + i, itemsCanvas.transform)).ToList();
 
         var ranking = Add<RankingController>("RankingPanel", canvas);
         ranking.networkManager = network;
@@ -228,6 +228,7 @@ public static class Scenes
             typeof(PlayerController), typeof(PlayerMovementController), typeof(PlayerAttackController), typeof(PlayerHealthController),
             typeof(PlayerSoundController), typeof(PlayerInventory));
         player.tag = "Player";
+        player.GetComponent<PlayerInventory>().items.AddRange(new[] { Load("MedicineItem"), Load("GrenadeItem"), Load("TntItem") });
         var sound = player.GetComponent<PlayerSoundController>();
         sound.walkSound = Clip("Walk", 0.4f);
         sound.runSound = Clip("Run", 0.3f);
