@@ -24,12 +24,13 @@ static class Start
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
         };
-        info.Environment["PERSISTENT_DATA_PATH"] = dataPath ?? Directory.CreateTempSubdirectory().FullName;
+        string data = info.Environment["PERSISTENT_DATA_PATH"] = dataPath ?? Directory.CreateTempSubdirectory().FullName;
         using var start = Process.Start(info);
         start.StandardInput.Write(commands);
         start.StandardInput.Close();
         string output = start.StandardOutput.ReadToEnd();
         start.WaitForExit();
+        if (dataPath == null) Directory.Delete(data, true);
         return output;
     }
 

@@ -15,12 +15,11 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Gone(o);
         public static bool operator ==(Object a, Object b) => Gone(a) ? Gone(b) : !Gone(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, true, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Engine.Clone(original, true, position, rotation);
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).persistent = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).persistent = true;
     }
 
     public sealed class GameObject : Object
@@ -70,7 +69,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.components.OfType<T>()).ToArray();
 
         public T GetComponentInParent<T>()
@@ -103,12 +101,10 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
