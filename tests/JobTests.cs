@@ -14,8 +14,7 @@ public class JobTests
         Assert.DoesNotContain("button Canvas/Enter", shows[0]);
         Assert.Contains("button Canvas/Enter", shows[1]);
         Assert.Contains("(inactive)", shows[2]);
-        Assert.DoesNotContain("(inactive)", shows[3]);
-        Assert.NotEqual("turned 0", shows[3].Split('\n')[0][^8..]);
+        Assert.Matches(@"^Samurai at \(.*\) turned [1-9][\d.]*\n", shows[3]);
         Assert.Equal(new[] { "Ann", "Samurai" }, File.ReadAllLines(Path.Combine(data, "playerInfo.dat")));
 
         string next = Run("show\nclick Exit\n", data);
