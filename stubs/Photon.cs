@@ -261,13 +261,19 @@ public static class PhotonServer
     /// PhotonStream and this client's copy reads it.</summary>
     public static void Move(string nickName, Vector3 position)
     {
-        var owner = Player(nickName).ownerCopy.transform;
+        var player = Player(nickName);
+        var owner = player.ownerCopy.transform;
         if (position != owner.position) owner.rotation = Quaternion.LookRotation(position - owner.position);
         owner.position = position;
         var stream = new PhotonStream { isWriting = true };
-        foreach (var b in owner.GetComponents<MonoBehaviour>()) b.Call("OnPhotonSerializeView", stream, new PhotonMessageInfo());
+        Serialize(owner.gameObject, stream);
         stream.isWriting = false;
-        foreach (var b in Player(nickName).avatar.GetComponents<MonoBehaviour>()) b.Call("OnPhotonSerializeView", stream, new PhotonMessageInfo());
+        Serialize(player.avatar, stream);
+    }
+
+    static void Serialize(GameObject view, PhotonStream stream)
+    {
+        foreach (var b in view.GetComponents<MonoBehaviour>()) b.Call("OnPhotonSerializeView", stream, new PhotonMessageInfo());
     }
 
     static PhotonPlayer Player(string nickName) =>
