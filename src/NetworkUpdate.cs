@@ -11,6 +11,8 @@ public class NetworkUpdate : Photon.MonoBehaviour
 	void Start () {
 		if(!photonView.isMine)
 		{
+			position = transform.position;
+			rotation = transform.rotation;
 			StartCoroutine("Alive");
 		}
 	}

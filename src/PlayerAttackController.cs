@@ -150,7 +150,7 @@ public class PlayerAttackController : PlayerNetwork
 		if (Physics.Raycast (rayOrigin, _gunEnd.forward, out hit, 50.0f)) {
 			_sight.SetPosition (1, hit.point);
 		} else
-			_sight.SetPosition (1, _gunEnd.forward * 50.0f);
+			_sight.SetPosition (1, _gunEnd.position + _gunEnd.forward * 50.0f);
 	}
 
 	void DisableLaserSight()
@@ -237,7 +237,7 @@ public class PlayerAttackController : PlayerNetwork
 
 		//Search for all protección´s childrens and give them to the one who takes the magical
 		foreach (DamageDealer dm in protector.GetComponentsInChildren<DamageDealer>())
-			dm.playerThatHoldTheWeapon = GameController.controller.PlayerLastReference;
+			dm.playerThatHoldTheWeapon = gameObject;
 
 		//Destroy it after 6 secs
 		Destroy (protector, 6.0f);

@@ -37,7 +37,10 @@ public class PlayerController : PlayerNetwork
 	void OnParticleCollision(GameObject other)
 	{
 		//The getcomponentinparent is needed so when the spike kills a player it gives the kill score to the player who placed the spike
-		photonView.RPC ("TakeDamage", PhotonTargets.All,50, other.GetComponentInParent<PlayerThatInstantiate>().playerThatInstantiate);
+		PhotonPlayer spikeOwner = other.GetComponentInParent<PlayerThatInstantiate>().playerThatInstantiate;
+		//Every client sees the collision, only the client of the player who placed the spike deals it
+		if (spikeOwner == PhotonNetwork.player)
+			photonView.RPC ("TakeDamage", PhotonTargets.All,50, spikeOwner);
 	}
 
 	//Send info (bool) ´s to other players

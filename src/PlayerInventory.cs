@@ -16,7 +16,7 @@ public class PlayerInventory : MonoBehaviour
 	//Verify if there´s item with quantity equals to zero to remove them
 	void Update()
 	{
-		for (int i = 0; i < items.Count; i++) {
+		for (int i = items.Count - 1; i >= 0; i--) {
 			if (items [i].GetComponent<Item> ().quantity == 0)
 				items.Remove (items [i]);
 		}

@@ -21,6 +21,8 @@ public class PlayerMovementController : PlayerNetwork {
         // received from the owner.
         if (!photonView.isMine)
         {
+            position = transform.position;
+            rotation = transform.rotation;
             StartCoroutine("Alive");
         }
 
@@ -46,12 +48,9 @@ public class PlayerMovementController : PlayerNetwork {
             return;
         }
         //For Input handling in mobile controller, we are using CnControls
-        if (this.GetComponent<Rigidbody>().velocity.y == 0)
-        {
-            // Grounded is inferred from a vertical velocity of exactly zero and is cleared only by
-            // a jump.
-            grounded = true;
-        }
+        // Grounded is inferred from a vertical velocity of exactly zero, so it is cleared by a jump
+        // and by a fall.
+        grounded = this.GetComponent<Rigidbody>().velocity.y == 0;
         float x = CnInputManager.GetAxis("Horizontal");
         float y = CnInputManager.GetAxis("Vertical");
 

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Utility;
 using Xunit;
 
@@ -63,6 +64,34 @@ public class RuleTests
         Engine.Frame();
         Assert.False(health.playerController.isDead);
         Assert.True(player);
+    }
+
+    [Fact]
+    public void AnotherPlayersMagicCountsInThatPlayersName()
+    {
+        var health = Player().GetComponent<PlayerHealthController>();
+        var bob = Object.Instantiate((GameObject)Resources.Load("Samurai"));
+        bob.GetComponent<PhotonView>().owner = new PhotonPlayer { NickName = "Bob" };
+        Engine.Frame();
+        bob.GetComponent<PlayerAttackController>().Protection();
+        Assert.All(GameObject.Find("Protection(Clone)").GetComponentsInChildren<DamageDealer>(), orb => Assert.Same(bob, orb.playerThatHoldTheWeapon));
+        // Bob's spikes hitting this client's player are dealt by Bob's client alone.
+        var spikes = Object.Instantiate((GameObject)Resources.Load("Explosion"));
+        spikes.GetComponent<PlayerThatInstantiate>().playerThatInstantiate = bob.GetComponent<PhotonView>().owner;
+        health.gameObject.SendMessage("OnParticleCollision", spikes);
+        Assert.Equal(100, health.currentHealth);
+    }
+
+    [Fact]
+    public void NoJumpWhileFallingOffALedge()
+    {
+        var player = Player();
+        player.transform.position = new Vector3(0, 5, 0);
+        Engine.Frame();
+        CrossPlatformInputManager.SetButtonDown("Jump");
+        Engine.Frame();
+        CrossPlatformInputManager.SetButtonUp("Jump");
+        Assert.True(player.GetComponent<Rigidbody>().velocity.y < 0);
     }
 
     [Fact]
