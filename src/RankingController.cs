@@ -67,7 +67,7 @@ public class RankingController : MonoBehaviour {
     /// </summary>
     public void EnableDisableRanking()
     {
-        if(gameObject.GetActive())
+        if(gameObject.activeSelf)
         {
             gameObject.SetActive(false);
         }

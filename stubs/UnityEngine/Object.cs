@@ -53,7 +53,6 @@ namespace UnityEngine
             if (live && value) Engine.Awaken(this);
         }
 
-        public bool GetActive() => activeSelf;
         public bool CompareTag(string tag) => this.tag == tag;
 
         public Component AddComponent(System.Type type)
