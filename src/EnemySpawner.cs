@@ -22,7 +22,7 @@ public class EnemySpawner : NetworkBehaviour {
 				Random.Range(0f,180f),
 				0.0f);
 			//Instantiate enemy with the position and rotation we created
-			var enemy = (GameObject)Instantiate(enemyPrefab,spawnPosition,spawnRotation);
+			var enemy = Instantiate(enemyPrefab,spawnPosition,spawnRotation);
 
 			//Spawn enemy on the network
 			NetworkServer.Spawn(enemy);

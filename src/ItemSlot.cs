@@ -68,7 +68,7 @@ public class ItemSlot : MonoBehaviour
 
             _coolDownMask.SetActive(true);
             // Uses the truncated seconds: 2.7 of 5 left gives 2/5 = 0.4 fill.
-            _coolDownMask.GetComponent<Image>().fillAmount = (float) _item.GetCooldownTimeLeft() / (float) _item.coolDownDuration;
+            _coolDownMask.GetComponent<Image>().fillAmount = (float) _item.GetCooldownTimeLeft() / _item.coolDownDuration;
             _coolDownText.text = _item.GetCooldownTimeLeft().ToString();
         }
     }

@@ -66,7 +66,7 @@ public class NetworkManager : Photon.MonoBehaviour
     {
         // The int Random.Range excludes the max, giving 0..Length-1; respawnPositions must not be
         // empty.
-        int range_value = Mathf.RoundToInt(Random.Range(0, respawnPositions.Length));
+        int range_value = Random.Range(0, respawnPositions.Length);
 
         GameObject _player = PhotonNetwork.Instantiate(GameController.controller.selectedCharacter, respawnPositions[range_value].position, Quaternion.identity, 0);
         GameController.controller.PlayerLastReference = _player;
@@ -140,11 +140,11 @@ public class NetworkManager : Photon.MonoBehaviour
     {
         while (true)
         {
-            int range_value = Mathf.RoundToInt(Random.Range(0, respawnPositions.Length));
+            int range_value = Random.Range(0, respawnPositions.Length);
 
             if (!(respawnPositions[range_value].childCount > 0 || respawnPositions[range_value].gameObject.CompareTag("Pickup")))
             {
-                int item_rand = Mathf.RoundToInt(Random.Range(0, itemsName.Count));
+                int item_rand = Random.Range(0, itemsName.Count);
 
                 GameObject currentObject = PhotonNetwork.InstantiateSceneObject(itemsName[item_rand],
                     respawnPositions[range_value].position, Quaternion.Euler(new Vector3(0,0,90)), 0, null);
@@ -166,7 +166,7 @@ public class NetworkManager : Photon.MonoBehaviour
 
             if (totalEnemiesInRoom < totalEnemies)
             {
-                int range_value = Mathf.RoundToInt(Random.Range(0, respawnPositions.Length));
+                int range_value = Random.Range(0, respawnPositions.Length);
 
                 // PUN instantiates by prefab name, so each enemies entry must match a network
                 // prefab it can load by that name.

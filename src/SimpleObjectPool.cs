@@ -20,7 +20,7 @@ public class SimpleObjectPool : MonoBehaviour
         }
         else
         {
-            spawnedGameObject = GameObject.Instantiate(prefab) as GameObject;
+            spawnedGameObject = GameObject.Instantiate(prefab);
             PooledObject pooledObject = spawnedGameObject.AddComponent<PooledObject>();
             pooledObject.pool = this;
         }
