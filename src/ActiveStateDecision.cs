@@ -10,9 +10,7 @@ public class ActiveStateDecision : Decision {
         // GameObject is active.
         if (controller.chaseTarget != null)
         {
-            bool actiev = controller.chaseTarget.gameObject.activeSelf;
-
-            return actiev;
+            return controller.chaseTarget.gameObject.activeSelf;
         }
         return false;
     }  

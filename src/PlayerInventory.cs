@@ -56,8 +56,6 @@ public class PlayerInventory : MonoBehaviour
 
 
 		//if we don´t have then we add it
-		var tempItem = Instantiate (item) as GameObject;
-				
-		items.Add(tempItem);
+		items.Add(Instantiate (item));
 	}
 }
