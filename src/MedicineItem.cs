@@ -12,7 +12,7 @@ public class MedicineItem : Item
         if (_player.GetComponent<PlayerController>().isDead) return false;
         // Refused at exactly 100 health; below that it heals cureAmount (30 by default) and uses
         // one quantity.
-        if (_player.GetComponent<PlayerHealthController>().currentHealth == 100) return false;
+        if (_player.GetComponent<PlayerHealthController>().currentHealth == PlayerHealthController.maxHealth) return false;
         if (quantity - 1 < 0) return false;
 
         quantity--;
