@@ -75,9 +75,9 @@ public class Item : MonoBehaviour
     void Update()
     {
         // _nextReadyTime starts at 0, so a fresh item is ready immediately.
-        bool haveCoolDown = Time.time > _nextReadyTime;
+        bool coolDownOver = Time.time > _nextReadyTime;
 
-        if (haveCoolDown)
+        if (coolDownOver)
         {
             _readyToUse = true;
         }

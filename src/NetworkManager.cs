@@ -66,10 +66,10 @@ public class NetworkManager : Photon.MonoBehaviour
     {
         // The int Random.Range excludes the max, giving 0..Length-1; respawnPositions must not be
         // empty.
-        int range_value = Random.Range(0, respawnPositions.Length);
+        int positionIndex = Random.Range(0, respawnPositions.Length);
 
-        GameObject _player = PhotonNetwork.Instantiate(GameController.controller.selectedCharacter, respawnPositions[range_value].position, Quaternion.identity, 0);
-        GameController.controller.PlayerLastReference = _player;
+        GameObject player = PhotonNetwork.Instantiate(GameController.controller.selectedCharacter, respawnPositions[positionIndex].position, Quaternion.identity, 0);
+        GameController.controller.PlayerLastReference = player;
 
         PhotonNetwork.player.SetScore(0);
 
@@ -85,11 +85,11 @@ public class NetworkManager : Photon.MonoBehaviour
         CreateInfoMessage(playerConnected.NickName + " Enter the room ", Color.white);
     }
 
-    void OnPhotonPlayerDisconnected(PhotonPlayer playerConnected)
+    void OnPhotonPlayerDisconnected(PhotonPlayer playerDisconnected)
     {
-        rankingPlayers.Remove(playerConnected);
-        playerConnected.SetScore(0);
-        CreateInfoMessage(playerConnected.NickName + " Leave the room ", Color.red);
+        rankingPlayers.Remove(playerDisconnected);
+        playerDisconnected.SetScore(0);
+        CreateInfoMessage(playerDisconnected.NickName + " Leave the room ", Color.red);
     }
 
     void CreateInfoMessage(string message, Color color)
@@ -140,16 +140,16 @@ public class NetworkManager : Photon.MonoBehaviour
     {
         while (true)
         {
-            int range_value = Random.Range(0, respawnPositions.Length);
+            int positionIndex = Random.Range(0, respawnPositions.Length);
 
-            if (!(respawnPositions[range_value].childCount > 0 || respawnPositions[range_value].gameObject.CompareTag("Pickup")))
+            if (!(respawnPositions[positionIndex].childCount > 0 || respawnPositions[positionIndex].gameObject.CompareTag("Pickup")))
             {
-                int item_rand = Random.Range(0, itemsName.Count);
+                int itemIndex = Random.Range(0, itemsName.Count);
 
-                GameObject currentObject = PhotonNetwork.InstantiateSceneObject(itemsName[item_rand],
-                    respawnPositions[range_value].position, Quaternion.Euler(new Vector3(0,0,90)), 0, null);
+                GameObject currentObject = PhotonNetwork.InstantiateSceneObject(itemsName[itemIndex],
+                    respawnPositions[positionIndex].position, Quaternion.Euler(new Vector3(0,0,90)), 0, null);
 
-                currentObject.transform.SetParent(respawnPositions[range_value]);
+                currentObject.transform.SetParent(respawnPositions[positionIndex]);
             }
 
             yield return new WaitForSecondsRealtime(10f);
@@ -166,11 +166,11 @@ public class NetworkManager : Photon.MonoBehaviour
 
             if (totalEnemiesInRoom < totalEnemies)
             {
-                int range_value = Random.Range(0, respawnPositions.Length);
+                int positionIndex = Random.Range(0, respawnPositions.Length);
 
                 // PUN instantiates by prefab name, so each enemies entry must match a network
                 // prefab it can load by that name.
-                GameObject enemyInstance = PhotonNetwork.InstantiateSceneObject(enemies[Random.Range(0, enemies.Count)].name, respawnPositions[range_value].position,
+                GameObject enemyInstance = PhotonNetwork.InstantiateSceneObject(enemies[Random.Range(0, enemies.Count)].name, respawnPositions[positionIndex].position,
                     Quaternion.identity, 0, null);
 
                 // These lists are filled only on the master client's instance of the enemy.
