@@ -7,7 +7,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, run in this process on the start's prefabs.</summary>
+/// <summary>The rules the features rest on, run in this process on the start's prefabs.</summary>
 public class RuleTests
 {
     static RuleTests()

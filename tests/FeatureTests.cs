@@ -3,8 +3,8 @@ using System.Linq;
 using Xunit;
 using static Start;
 
-/// <summary>One test a job of JOBS.md, typed into the start.</summary>
-public class JobTests
+/// <summary>One test a feature of the game, typed into the start.</summary>
+public class FeatureTests
 {
     [Fact]
     public void CharacterSelectSavesTheNameAndCharacter()
